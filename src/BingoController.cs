@@ -134,6 +134,7 @@ public class BingoController : MonoBehaviour {
     /// Rerolls all four dice and clears the selection without spending a roll.
     /// </summary>
     public void RollAllDice_ADreward(){
+        ResetSizeOfAllDice();
         selectDiceList.Clear();
         for (int i = 0; i < diceCount; i++) {
             diceGameObjectList[i].SetActive(true);

@@ -1,5 +1,10 @@
 using UnityEngine;
 
+public enum BoardSfxClip
+{
+    CLICK, PUT_DICE
+}
+
 public class BoardBoxSFXManager : MonoBehaviour
 {
     public AudioClip[] clips;
