@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Game
 {
-    public static readonly Action[] Scenes = { BootScene, MainScene, BoardScene, BattleScene };
+    static readonly Action[] Scenes = { BootScene, MainScene, BoardScene, BattleScene };
 
     // 보드 배치: "?"는 0 이상(아무 주사위 하나), ">4"는 ≥4, "<2"는 ≤2, "3"과 "33"은 일치.
     // 보상: c 코인, h 체력 회복, l 레벨, r 굴림, "-" 없음.

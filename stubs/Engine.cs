@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         public const float step = 1f / 32;
         /// <summary>By build index: each builds what its scene holds.</summary>
-        public static Action[] scenes;
+        private static Action[] scenes;
         internal static int pendingScene = -1;
 
         /// <summary>Starts the game afresh: no objects, time 0, scene 0.</summary>
