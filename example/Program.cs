@@ -45,7 +45,7 @@ public static class Game
         }
     }
 
-    /// <summary>Loads scene 0 and runs the frame in which it opens the main screen.</summary>
+    /// <summary>Loads scene 0, runs the frame in which it opens the main screen and the one that starts it.</summary>
     public static void Boot()
     {
         Engine.Boot(Scenes);
