@@ -140,7 +140,7 @@ public class BingoController : MonoBehaviour {
             diceGameObjectList[i].SetActive(true);
             // The real face is stored before the animation starts, so a die can be placed
             // mid-animation with its final number.
-            diceList[i] = new Dice(i, 1 + (int)(Random.value * 6));
+            diceList[i] = new Dice(i, Random.Range(1, 7));
             StartCoroutine("DisplayNumberRoll", diceList[i]);
         }
     }
@@ -154,7 +154,7 @@ public class BingoController : MonoBehaviour {
             for (int i = 0; i < diceCount; i++) {
                 if (!diceGameObjectList[i].activeSelf) {
                     diceGameObjectList[i].SetActive(true);
-                    diceList[i] = new Dice(i, 1 + (int)(Random.value * 6));
+                    diceList[i] = new Dice(i, Random.Range(1, 7));
                     StartCoroutine("DisplayNumberRoll", diceList[i]);
                 }
             }
@@ -169,7 +169,7 @@ public class BingoController : MonoBehaviour {
         Text temp_text = diceGameObjectList[dice.diceIndex].transform.Find("Text").GetComponent<Text>();
         float temp_time = Time.time;
         while (temp_time + 1 > Time.time) {
-            temp_text.text = (1 + (int)(Random.value * 6)).ToString();
+            temp_text.text = Random.Range(1, 7).ToString();
             yield return new WaitForEndOfFrame();
         }
         temp_text.text = dice.number.ToString();

@@ -180,7 +180,7 @@ namespace UnityEngine
     {
         private static System.Random random = new System.Random();
 
-        public static float value => (float)random.NextDouble();
+        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
 
         public static void InitState(int seed)
         {

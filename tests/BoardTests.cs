@@ -100,9 +100,12 @@ public class BoardTests : GameTest
     public void RollShowsTheStoredFaceAndRerollsOnlyPlacedDice()
     {
         Game.Click("StartButton");
+        // With this seed the first draw, taken as a float, is 1.0, which Unity's Random.value may return.
+        UnityEngine.Random.InitState(119176804);
         Roll();
         Assert.Equal("4", Text("Roll"));
         string[] faces = Enumerable.Range(1, 4).Select(i => Text("Dice_" + i)).ToArray();
+        Assert.All(faces, face => Assert.InRange(face, "1", "6"));
         Engine.Run(1);
         Assert.Equal(faces, Enumerable.Range(1, 4).Select(i => Text("Dice_" + i)));
         Place(1, "Sacrifice_1");
