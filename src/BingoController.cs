@@ -308,26 +308,26 @@ public class BingoController : MonoBehaviour {
     public void EnableBingoBox(GameObject bingoBoxGameobject) {
         // The name prefix before '_' selects the grid.
         string tag = GetTag(bingoBoxGameobject.name);
-        int searchFrom;
+        int boxIndex;
         switch (tag) {
             case "Quest":
-                searchFrom = FindIndexOfBox(questBingo.bingoBoxList, bingoBoxGameobject);
-                if (questBingo.bingoBoxList[searchFrom].enabled || !questBingo.bingoBoxList[searchFrom].requireNumber.Match(SelectDiceValue())) {
+                boxIndex = FindIndexOfBox(questBingo.bingoBoxList, bingoBoxGameobject);
+                if (questBingo.bingoBoxList[boxIndex].enabled || !questBingo.bingoBoxList[boxIndex].requireNumber.Match(SelectDiceValue())) {
                     return;
                 }
-                questBingo.bingoBoxList[searchFrom].gameObject.SendMessage("EnableBingoBoxChange");
+                questBingo.bingoBoxList[boxIndex].gameObject.SendMessage("EnableBingoBoxChange");
                 DeactivateSelectDice();
-                questBingo.bingoBoxList[searchFrom].enabled = true;
+                questBingo.bingoBoxList[boxIndex].enabled = true;
                 GetReward(questBingo.CalculateBingo());
                 boardSFXManager.SendMessage("PlaySFX", BoardSfxClip.PUT_DICE);
             break;
             case "Dungeon":
-                searchFrom = FindIndexOfBox(dungeonBingo.bingoBoxList, bingoBoxGameobject);
-                if (dungeonBingo.bingoBoxList[searchFrom].enabled || !dungeonBingo.bingoBoxList[searchFrom].requireNumber.Match(SelectDiceValue())) {
+                boxIndex = FindIndexOfBox(dungeonBingo.bingoBoxList, bingoBoxGameobject);
+                if (dungeonBingo.bingoBoxList[boxIndex].enabled || !dungeonBingo.bingoBoxList[boxIndex].requireNumber.Match(SelectDiceValue())) {
                     return;
                 }
-                dungeonBingo.bingoBoxList[searchFrom].gameObject.SendMessage("EnableBingoBoxChange");
-                dungeonBingo.bingoBoxList[searchFrom].enabled = true;
+                dungeonBingo.bingoBoxList[boxIndex].gameObject.SendMessage("EnableBingoBoxChange");
+                dungeonBingo.bingoBoxList[boxIndex].enabled = true;
                 DeactivateSelectDice();
                 // Each dungeon cell costs 20 HP. Rewards are applied after the damage, so a heal
                 // from a bingo completed by this cell counts before the death check.
