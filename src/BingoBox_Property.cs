@@ -15,10 +15,10 @@ public class BingoBox_Property : MonoBehaviour
     public int roll_UP;
     public BingoBox bingoBox;
     private Text textIndicator;
-    private GameObject BingoController;
+    private GameObject bingoController;
     void Awake()
     {
-        BingoController = GameObject.Find("BingoController");
+        bingoController = GameObject.Find("BingoController");
         textIndicator = transform.Find("Text").GetComponent<Text>();
         bingoBox = new BingoBox(new RequireNumber(requireNumber, condition), new RewardClass(hp_UP, lv_UP, coin_UP, roll_UP));
         bingoBox.gameObject = gameObject;
@@ -28,7 +28,7 @@ public class BingoBox_Property : MonoBehaviour
     public void EnableBingoBox()
     {
         // Passes this object so the controller can look up which cell was clicked.
-        BingoController.SendMessage("EnableBingoBox", gameObject);
+        bingoController.SendMessage("EnableBingoBox", gameObject);
     }
     public void EnableBingoBoxChange()
     {
