@@ -196,7 +196,7 @@ public class BingoController : MonoBehaviour {
         for (int i = 0; i < diceCount; i++) {
             diceGameObjectList[i].SetActive(false);
         }
-        diceList = new Dice[4];
+        diceList = new Dice[diceCount];
         selectDiceList.Clear();
     }
     /// <summary>
