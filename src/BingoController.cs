@@ -351,8 +351,7 @@ public class BingoController : MonoBehaviour {
     }
 
     private string GetTag(string name) {
-        string[] temp = name.Split('_');
-        return temp[0];
+        return name.Split('_')[0];
     }
 
     public void GetReward(List<RewardClass> rewardClasses) {
